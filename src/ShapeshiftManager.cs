@@ -131,9 +131,8 @@ public class ShapeshiftManager : MonoBehaviour {
 	
 	public void RemoveShapeshift(int shapeNumber)
 	{
-		// Slot 0 is rejected, but isShapeshiftTaken is read before the range checks, so an
-		// out-of-range index throws first.
-		if(isShapeshiftTaken[shapeNumber] && shapeNumber > 0 && shapeNumber < shapeshifts.Length)
+		// Slot 0 and an index out of range are rejected.
+		if(shapeNumber > 0 && shapeNumber < shapeshifts.Length && isShapeshiftTaken[shapeNumber])
 		{
 			if(currentShape == shapeNumber)
 			{

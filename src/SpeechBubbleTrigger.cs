@@ -57,9 +57,7 @@ public class SpeechBubbleTrigger : MonoBehaviour {
 					|| other.gameObject.GetComponentInChildren<ShapeshiftManager>().getCurrentShape() != requiredShape && reversed)) {
 		
 				if(randomBubble) {
-					// The random pick is a position in speechBubbleIds, passed as a bubble id
-					// directly; the stored ids are not used.
-					sbc.showBubble(Random.Range(0, speechBubbleIds.Length), duration);
+					sbc.showBubble(speechBubbleIds[Random.Range(0, speechBubbleIds.Length)], duration);
 				}else {
 					sbc.showBubble(speechBubbleId, duration);
 				}
@@ -82,7 +80,7 @@ public class SpeechBubbleTrigger : MonoBehaviour {
 							|| other.gameObject.GetComponentInChildren<ShapeshiftManager>().getCurrentShape() != requiredShape && reversed)) {
 				
 						if(randomBubble) {
-							sbc.showBubble(Random.Range(0, speechBubbleIds.Length), duration);
+							sbc.showBubble(speechBubbleIds[Random.Range(0, speechBubbleIds.Length)], duration);
 						}else {
 							sbc.showBubble(speechBubbleId, duration);
 						}
