@@ -63,7 +63,7 @@ namespace UnityEngine {
 		public string text;
 	}
 
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	public enum RigidbodyInterpolation { None, Interpolate }
 
 	public enum RigidbodyConstraints { None = 0, FreezePositionY = 4 }
 

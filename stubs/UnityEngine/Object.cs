@@ -66,7 +66,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform => (Transform)components[0];
-		public GameObject gameObject => this;
 		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value) {
@@ -142,7 +141,6 @@ namespace UnityEngine {
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public bool CompareTag(string tag) => gameObject.CompareTag(tag);
-		public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
 	}
 
 	public class Transform : Component {
