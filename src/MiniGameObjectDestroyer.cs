@@ -26,7 +26,7 @@ public class MiniGameObjectDestroyer : MonoBehaviour {
 	/// Checked every frame while the player stays; with no matching shape, nothing happens.
 	/// </summary>
 	void OnTriggerStay(Collider other) {
-		if (other.tag == "Player") {
+		if (other.tag == "Player" && !IsInvoking("disableObject")) {
 			Debug.Log ("In trigger");
 			if (!multiple) {
 				if (other.gameObject.GetComponentInChildren <ShapeshiftManager> ().getCurrentShape () == requiredShape) {

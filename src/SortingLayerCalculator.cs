@@ -22,10 +22,13 @@ public class SortingLayerCalculator : MonoBehaviour {
 	private float sortingOrderMultiplier = 131;
 	public float roofYOffset = 4;
 	
-	// Use this for initialization
-	void Start () {
+	void Awake () {
 		sRend = GetComponent<SpriteRenderer>();
 		startingSortingOrder = sRend.sortingOrder;
+	}
+
+	// Use this for initialization
+	void Start () {
 		calculateSortingOrder();
 	}
 	

@@ -26,8 +26,7 @@ public class SpeechBubbleController : MonoBehaviour {
 			GameObject.Find("SpeechAudio").SendMessage("playClip");
 			speechBubbles[id].SetActive(true);
 			
-			// An earlier timer for the same id can hide a bubble shown again before that timer
-			// ends.
+			StopAllCoroutines();
 			StartCoroutine(disableBubble(id, duration));
 		}else {
 			Debug.LogWarning("ShowBubble index id OUT OF ARRAY");

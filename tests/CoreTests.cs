@@ -142,13 +142,16 @@ public class CoreTests : SceneTest {
 		Assert.True(Shown(bubbles, -1));
 	}
 
-	[Fact]
-	public void SortingFollowsDepthAndHeight() {
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void SortingFollowsDepthAndHeight(bool treeStartsFirst) {
+		GameObject tree = treeStartsFirst ? Make("Tree", new Vector3(0, 1, 2)) : null;
 		GameObject leaves = Make("Leaves", new Vector3(0, 5, 2));
 		SortingLayerCalculator child = Add<SortingLayerCalculator>(leaves);
 		child.isChild = true;
 		leaves.GetComponent<SpriteRenderer>().sortingOrder = 3;
-		GameObject tree = Make("Tree", new Vector3(0, 1, 2));
+		tree ??= Make("Tree", new Vector3(0, 1, 2));
 		leaves.transform.parent = tree.transform;
 		SortingLayerCalculator slc = Add<SortingLayerCalculator>(tree);
 		slc.childSLCalculators = new[] { child };

@@ -99,10 +99,14 @@ namespace UnityEngine {
 			timers.Add(new Timer { owner = owner, due = time + delay, frame = frame, method = method, routine = routine });
 		}
 
+		internal static bool Invoking(MonoBehaviour owner, string method) => timers.Any(t => t.owner == owner && t.method == method);
+
 		internal static void Resume(MonoBehaviour owner, IEnumerator routine) {
 			if (routine.MoveNext())
 				Later(owner, (routine.Current as WaitForSeconds)?.seconds ?? 0, null, routine);
 		}
+
+		internal static void Stop(MonoBehaviour owner) => timers.RemoveAll(t => t.owner == owner && t.routine != null);
 
 		static void RunTimers() {
 			foreach (Timer t in timers.ToList()) {

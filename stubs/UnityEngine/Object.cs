@@ -179,7 +179,11 @@ namespace UnityEngine {
 
 		public void Invoke(string methodName, float time) => Engine.Later(this, time, methodName, null);
 
+		public bool IsInvoking(string methodName) => Engine.Invoking(this, methodName);
+
 		public void StartCoroutine(IEnumerator routine) => Engine.Resume(this, routine);
+
+		public void StopAllCoroutines() => Engine.Stop(this);
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
