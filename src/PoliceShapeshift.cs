@@ -44,11 +44,10 @@ public class PoliceShapeshift : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Saving happens only when canShapeshift() returns false, then the police guy is swapped in
-	/// and stored.
+	/// Saving happens only while a slot is free, then the police guy is swapped in and stored.
 	/// </summary>
 	public void saveButtonClick(){
-		if (!GameObject.FindWithTag ("Player").GetComponentInChildren <ShapeshiftManager> ().canShapeshift ()) {
+		if (!GameObject.FindWithTag ("Player").GetComponentInChildren <ShapeshiftManager> ().areAllShapeshiftsTaken ()) {
 			policeGuy.SetActive (true);
 			gameObject.SetActive(false);
 			// Looks up the manager on the object named Shapeshifts, not on the player.

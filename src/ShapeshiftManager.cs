@@ -65,7 +65,7 @@ public class ShapeshiftManager : MonoBehaviour {
 			
 			// Reached only for a slot that is already taken; the bubble shows only when every slot
 			// is full.
-			if(canShapeshift())
+			if(areAllShapeshiftsTaken())
 			{
 				sbc.showBubble(8, 5);
 			}else{
@@ -176,7 +176,7 @@ public class ShapeshiftManager : MonoBehaviour {
 	/// <summary>
 	/// True only when no slot is free, slot 0 included.
 	/// </summary>
-	public bool canShapeshift()
+	public bool areAllShapeshiftsTaken()
 	{
 		foreach(bool b in isShapeshiftTaken)
 		{

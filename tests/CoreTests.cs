@@ -242,7 +242,7 @@ public class CoreTests : SceneTest {
 			Engine.Step();
 		}
 		Assert.True(Shown(bubbles, 8));
-		Assert.True(shapeshifts.canShapeshift());
+		Assert.True(shapeshifts.areAllShapeshiftsTaken());
 
 		shapeshifts.sbc.showBubble(9, 1);
 		Assert.True(Shown(bubbles, 8));
