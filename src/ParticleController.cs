@@ -5,7 +5,7 @@ public class ParticleController : MonoBehaviour {
 	public float destroyTimer;
 	public bool playOnStart = true;
 
-	int sortingOrderOffset = 32767;
+	int sortingOrderOffset = short.MaxValue;
 	float sortingOrderMultiplier = 131.0f;
 
 
